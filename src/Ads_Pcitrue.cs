@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.SceneManagement;
+/// <summary>
+/// Picture ad; needs an AudioSource, SpriteRenderer and Animator on the same object.
+/// </summary>
+public class Ads_Pcitrue : MonoBehaviour {
+    int m_picture_Index;
+    SpriteRenderer m_pictrue;
+    Animator animator_Ads;
+
+    private AudioSource m_autio;
+    IEnumerator coroutine;
+    public float Wait_time = 5f;
+
+    private void Start()
+    {
+         m_autio = GetComponent<AudioSource>();
+        m_pictrue = GetComponent<SpriteRenderer>();
+         animator_Ads = GetComponent<Animator>();
+        animator_Ads.Play("Mix_Ads");
+
+        m_autio.Play();
+
+    }
+    /// <summary>
+    /// Despite its name, this loads the "Start" scene.
+    /// </summary>
+    public  void TransToGameScene()
+    {
+        Debug.Log("LoadScene");
+        SceneManager.LoadScene("Start");
+    }
+    IEnumerator AdsWaitTimes(float ShowTimes)
+    {
+        int Wait_time = (int)ShowTimes;
+        for (int i = 0; i < ShowTimes; i++)
+        {
+            yield return new WaitForSeconds(1.0f);
+            Wait_time--;
+        }
+        yield return new WaitForSeconds(ShowTimes);
+        TransToGameScene();
+    }
+    public void OnDestroy()
+    {
+        // Stops pending waits so nothing loads a scene after the ad object is gone.
+        StopAllCoroutines();
+    }
+    void RandPic()
+    {
+
+    }
+
+    public void TransToMenu()
+    {
+        GameManager GM = Singleton<GameManager>.Instance;
+        GM.TransToMenuScene();
+    }
+}    
