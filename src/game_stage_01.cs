@@ -62,9 +62,8 @@ public class game_stage_01 : MonoBehaviour {
 	}
 
 	IEnumerator showEffect(string targetName, float est) {
-		GameObject effect = GameObject.Find (targetName);
-		// Find only returns active objects, so the effect object must be active when this runs or
-		// effect is null and SetActive throws.
+		// The tiles are this object's children; Transform.Find also sees the effect while it is off.
+		GameObject effect = transform.Find (targetName).gameObject;
 		effect.SetActive(true);
 		yield return new WaitForSeconds(est);	//est seconds!
 		effect.SetActive(false);
@@ -173,6 +172,7 @@ public class game_stage_01 : MonoBehaviour {
 		if (stageScore == true) {
 			//win
 			isMouseClickEnable = false;
+			GameObject.Find("SceneManager").SendMessage("WinGame");
 		}
 
 		// Asked after the clear check, so a press that both wins and hits the press limit counts
