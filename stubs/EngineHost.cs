@@ -59,7 +59,7 @@ namespace UnityEngine
             BoxCollider2D collider = go?.GetComponent<BoxCollider2D>();
             if (go == null || !go.activeInHierarchy || collider == null || !collider.enabled) return false;
             foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
-                if (Has(b, "OnMouseDown")) Call(b, "OnMouseDown", null);
+                Call(b, "OnMouseDown");
             return true;
         }
 
@@ -75,9 +75,9 @@ namespace UnityEngine
             frame++;
             MonoBehaviour[] live = Active().SelectMany(go => go.GetComponents<MonoBehaviour>()).ToArray();
             foreach (MonoBehaviour b in live.Where(b => !b.started))
-                if (Runs(b)) { b.started = true; if (Has(b, "Start")) Call(b, "Start", null); }
+                if (Runs(b)) { b.started = true; Call(b, "Start"); }
             foreach (MonoBehaviour b in live)
-                if (Runs(b) && b.started && Has(b, "Update")) Call(b, "Update", null);
+                if (Runs(b) && b.started) Call(b, "Update");
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (!c.owner.gameObject.activeInHierarchy) coroutines.Remove(c);
@@ -102,17 +102,18 @@ namespace UnityEngine
 
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        static MethodInfo Method(object target, string name) =>
-            target.GetType().GetMethods(Any).FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
-
-        internal static bool Has(object target, string name) => Method(target, name) != null;
-
-        // Calls a script method by name, private or not; an exception is logged and the frame goes on.
-        internal static object Call(object target, string name, object value)
+        // Calls a script method by name, private or not, where the script has one; an exception is
+        // logged and the frame goes on.
+        internal static bool Call(object target, string name, object value, out object result)
         {
-            MethodInfo m = Method(target, name);
-            try { return m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { value }); }
-            catch (TargetInvocationException e) { Debug.LogError(e.InnerException); return null; }
+            result = null;
+            MethodInfo m = target.GetType().GetMethods(Any).FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
+            if (m == null) return false;
+            try { result = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { value }); }
+            catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
+            return true;
         }
+
+        internal static void Call(object target, string name) => Call(target, name, null, out _);
     }
 }

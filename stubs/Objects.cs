@@ -82,9 +82,8 @@ namespace UnityEngine
             bool received = false;
             foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
             {
-                if (!EngineHost.Has(b, methodName)) continue;
+                if (!EngineHost.Call(b, methodName, value, out object result)) continue;
                 received = true;
-                object result = EngineHost.Call(b, methodName, value);
                 if (result is IEnumerator routine) b.StartCoroutine(routine);
             }
             if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
@@ -111,7 +110,7 @@ namespace UnityEngine
             else EngineHost.roots.Remove(this);
             foreach (Transform child in transform.children.ToArray()) child.gameObject.Kill();
             foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
-                if (EngineHost.Has(b, "OnDestroy")) EngineHost.Call(b, "OnDestroy", null);
+                EngineHost.Call(b, "OnDestroy");
             destroyed = true;
             foreach (Component c in components) c.destroyed = true;
         }
@@ -176,8 +175,11 @@ namespace UnityEngine
             return c;
         }
 
-        public Coroutine StartCoroutine(string methodName) =>
-            StartCoroutine((IEnumerator)EngineHost.Call(this, methodName, null));
+        public Coroutine StartCoroutine(string methodName)
+        {
+            EngineHost.Call(this, methodName, null, out object routine);
+            return StartCoroutine((IEnumerator)routine);
+        }
 
         public void StopCoroutine(IEnumerator routine) => EngineHost.coroutines.RemoveAll(c => c.routine == routine);
         public void StopAllCoroutines() => EngineHost.coroutines.RemoveAll(c => c.owner == this);
