@@ -71,7 +71,9 @@ public class StageSelect : MonoBehaviour {
             //normal level unlock
 			if (i + 1 < 11) {
 				if (PlayerPrefs.GetString ("game0" + i + "finished") == "true") {
-					stagesBtn [i + 1].interactable = true;
+					if (i < stagesBtn.Length - 1) {
+						stagesBtn [i + 1].interactable = true;
+					}
 				} else {
 					if (i != stagesBtn.Length - 1) {
 						stagesBtn [i + 1].interactable = false;

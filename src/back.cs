@@ -28,7 +28,7 @@ public class back : MonoBehaviour {
 
 	void callLastScene() {
 		// No recorded scene means Escape from the first screen quits the app.
-		if (lastScene == null) {
+		if (string.IsNullOrEmpty (lastScene)) {
 			Application.Quit ();
 		} else if (lastScene == "Start") {
 			SceneManager.LoadScene ("Start");

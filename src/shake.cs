@@ -14,6 +14,7 @@ public class shake : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		shakable = true;
+		nextShakeTime = Time.time; // the schedule starts when the object does, not at game time 0
 	}
 	
 	// Update is called once per frame

@@ -2,6 +2,7 @@
 // branches those jobs rest on.
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
@@ -106,6 +107,11 @@ public class JobTests
         PlayerPrefs.SetString("game10finished", "true");
         Do("click StartBtn");
         Assert.Equal(new[] { false, true, true, false }, new[] { 10, 11, 12, 13 }.Select(Open));
+        // A menu of ten buttons, all finished: the last has no next button to open.
+        StageSelect menu = Get<StageSelect>("StageSelect");
+        typeof(StageSelect).GetField("stagesBtn", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(menu, new Button[10]);
+        menu.allopen();
+        Assert.True(Open(10));
     }
 
     [Fact]
