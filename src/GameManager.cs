@@ -101,7 +101,7 @@ public class GameManager {
 	public bool CheckStageClear() {
 		int[,] b = board.GetBoard();
 		for (int y = 0; y < board.GetBoardHeight(); y++) {
-			for (int x = 0; x < board.GetBoardWitdh(); x++) {
+			for (int x = 0; x < board.GetBoardWidth(); x++) {
 				if (!board.IsRock(x, y) && b[x, y] != 1) {
 					return false;
 				}

@@ -18,7 +18,7 @@ public class GameStageBoard {
 		return board;
 	}
 
-	public int GetBoardWitdh() {
+	public int GetBoardWidth() {
 		return board.GetLength(0);
 	}
 
@@ -27,7 +27,7 @@ public class GameStageBoard {
 	}
 
 	public bool checkPoint(int x, int y) {
-		return x >= 0 && y >= 0 && x < GetBoardWitdh() && y < GetBoardHeight();
+		return x >= 0 && y >= 0 && x < GetBoardWidth() && y < GetBoardHeight();
 	}
 
 	public bool IsRock(int x, int y) {

@@ -74,7 +74,7 @@ public class game_stage_01 : MonoBehaviour {
 		GameManager gameManager = Singleton<GameManager> .Instance;
 		GameStageBoard board = gameManager.board;
         int[,] b = board.GetBoard();
-        int W = board.GetBoardWitdh();
+        int W = board.GetBoardWidth();
         int H = board.GetBoardHeight();
         for (int y = 0; y < H; y++) {
             for (int x = 0; x < W; x++) {           
@@ -258,7 +258,7 @@ public class game_stage_01 : MonoBehaviour {
     public void CreateMapInst() {
         GameManager gameManager = Singleton<GameManager>.Instance;
         int [,] b = gameManager.board.GetBoard();
-        int boardWidth = gameManager.board.GetBoardWitdh();
+        int boardWidth = gameManager.board.GetBoardWidth();
         int boardHeight = gameManager.board.GetBoardHeight();
         float board_myScale = 2.56f;
         // Rows step downward by one tile size (-2.56), so y = 0 is the top row and later rows sit

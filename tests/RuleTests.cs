@@ -6,7 +6,7 @@ using Xunit;
 public class RuleTests
 {
     static string Rows(GameStageBoard board) => string.Join(" ", Enumerable.Range(0, board.GetBoardHeight())
-        .Select(y => string.Concat(Enumerable.Range(0, board.GetBoardWitdh()).Select(x => board.GetBoard()[x, y]))));
+        .Select(y => string.Concat(Enumerable.Range(0, board.GetBoardWidth()).Select(x => board.GetBoard()[x, y]))));
 
     [Theory]
     [InlineData("111 111 111", 0, 0, "101 011 111")] // a corner: two neighbours on the board
