@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 /// Ad scene host; spawns the ad prefab that matches the type chosen in GameManager.
 /// </summary>
 public class Ads : MonoBehaviour {
-    private int m_Idex;
+    private int m_Index;
     private GameManager GM;
     public GameManager.AdsType m_AdsType;
     public float m_fAdsShowTimes = 30 ; //秒数
@@ -19,7 +19,7 @@ public class Ads : MonoBehaviour {
    
         m_AdsType = GM.m_AdsType;
 
-        CreatPrefabs(m_AdsType);
+        CreatePrefabs(m_AdsType);
     }
 
     public void TransToGameScene()
@@ -35,12 +35,12 @@ public class Ads : MonoBehaviour {
     }
     
 
-    void CreatPrefabs(GameManager.AdsType AdsTy)
+    void CreatePrefabs(GameManager.AdsType adsType)
     {
         
         // The enum name becomes the prefab name, so each AdsType value needs a matching "Ads_"
         // prefab under this Resources path.
-        string name = "Evvadex/Prefabs/Ads_" + AdsTy.ToString();
+        string name = "Evvadex/Prefabs/Ads_" + adsType.ToString();
         GameObject mGoPrefab = Instantiate(Resources.Load(name)) as GameObject;
     }
 }

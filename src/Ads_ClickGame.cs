@@ -17,22 +17,22 @@ public class Ads_ClickGame : MonoBehaviour {
     bool IsShaking;
     float Speed;
     Vector3 StartPos;
-    Transform maincamer;
+    Transform mainCamera;
 
     #endregion
 
     private void Start()
     {
-        maincamer = GameObject.Find("Main Camera").transform;
-        StartPos = maincamer.position;
+        mainCamera = GameObject.Find("Main Camera").transform;
+        StartPos = mainCamera.position;
         // Init overwrites the field defaults, so the shake runs with powers of 50, not 20.
         Init();
         m_sp = transform.Find("Sprite").GetComponent<SpriteRenderer>();
         m_sp_Victor = transform.Find("Victor").GetComponent<SpriteRenderer>();
-        m_audiot = GetComponents<AudioSource>();
+        m_audios = GetComponents<AudioSource>();
         // Needs at least three AudioSources, five muffin sprites and two ads_BG clips.
         m_sp.sprite = muffin[0];
-        m_audiot[0].Play();
+        m_audios[0].Play();
 
         m_ads_animator = GetComponent<Animator>();
 
@@ -43,7 +43,7 @@ public class Ads_ClickGame : MonoBehaviour {
 
     
     private SpriteRenderer m_sp, m_sp_Victor;
-    private AudioSource[] m_audiot;
+    private AudioSource[] m_audios;
     public Sprite[] muffin;
     public AudioClip[] ads_BG;
     Animator m_ads_animator;
@@ -65,13 +65,13 @@ public class Ads_ClickGame : MonoBehaviour {
             newCameraPos.x += m_fCameraShakeAmplitude * Mathf.Cos(m_fCameraShakeRadian * X_power);
             newCameraPos.y += m_fCameraShakeAmplitude * Mathf.Sin(m_fCameraShakeRadian * Y_power);
 
-            maincamer.position = newCameraPos;
+            mainCamera.position = newCameraPos;
 
             if (m_fCameraShakeAmplitude < 0.0f)
             {
                 m_fCameraShakeAmplitude = init;
                 m_fCameraShakeRadian = 0.0f;
-                maincamer.position = StartPos;
+                mainCamera.position = StartPos;
                 IsShaking = false;
             }
         }
@@ -105,37 +105,37 @@ public class Ads_ClickGame : MonoBehaviour {
         m_Click_times--;
         Debug.Log(m_Click_times);
 
-        //   m_audiot[0] = BG;  m_audiot[1] delect Sound.  m_audiot[2] Click Sound.
+        //   m_audios[0] = BG;  m_audios[1] delect Sound.  m_audios[2] Click Sound.
 
 
         
 
-        m_audiot[2].Play();
+        m_audios[2].Play();
         // Count reaches 30, 20, 10 and 0 on taps 10, 20, 30 and 40, swapping to sprites 1 to 4;
         // tap 40 also shows the win sprite and plays the one-shot win music.
         if (m_Click_times == 0)
         {
             m_sp_Victor.enabled = true;
             m_sp.sprite = muffin[4];
-            m_audiot[1].Play();
-            m_audiot[0].clip = ads_BG[1];
-            m_audiot[0].loop = false;
-            m_audiot[0].Play();
+            m_audios[1].Play();
+            m_audios[0].clip = ads_BG[1];
+            m_audios[0].loop = false;
+            m_audios[0].Play();
         }
         else if (m_Click_times == 10)
         {
             m_sp.sprite = muffin[3];
-            m_audiot[1].Play();
+            m_audios[1].Play();
         }
         else if (m_Click_times == 20)
         {
             m_sp.sprite = muffin[2];
-            m_audiot[1].Play();
+            m_audios[1].Play();
         }
         else if (m_Click_times == 30)
         {
             m_sp.sprite = muffin[1];
-            m_audiot[1].Play();
+            m_audios[1].Play();
         }
 
         // Only tap 41 gets here; the collider is turned off so the menu transition starts once.

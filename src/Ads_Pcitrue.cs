@@ -6,21 +6,21 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class Ads_Pcitrue : MonoBehaviour {
     int m_picture_Index;
-    SpriteRenderer m_pictrue;
+    SpriteRenderer m_picture;
     Animator animator_Ads;
 
-    private AudioSource m_autio;
+    private AudioSource m_audio;
     IEnumerator coroutine;
     public float Wait_time = 5f;
 
     private void Start()
     {
-         m_autio = GetComponent<AudioSource>();
-        m_pictrue = GetComponent<SpriteRenderer>();
+         m_audio = GetComponent<AudioSource>();
+        m_picture = GetComponent<SpriteRenderer>();
          animator_Ads = GetComponent<Animator>();
         animator_Ads.Play("Mix_Ads");
 
-        m_autio.Play();
+        m_audio.Play();
 
     }
     /// <summary>

@@ -6,13 +6,13 @@ using UnityEngine;
 public class Ads_Video : MonoBehaviour {
 
     Animator m_AdsAnimator;
-    AudioSource m_autio;
+    AudioSource m_audio;
 
     bool CanClick;
 
     private void Start()
     {
-        m_autio = GetComponent<AudioSource>();
+        m_audio = GetComponent<AudioSource>();
         m_AdsAnimator = GetComponent<Animator>();
         m_AdsAnimator.Play("Press ME");
         // Taps are ignored until OpenClick; CloseClick turns them off again.

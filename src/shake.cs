@@ -20,7 +20,7 @@ public class shake : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (shakable) //start shaking if not shaking
-            StartCoroutine(shakeing ());
+            StartCoroutine(shaking ());
 
         // The next time is stepped from the previous schedule, not from the current time.
         if (Time.time >= nextShakeTime)
@@ -34,7 +34,7 @@ public class shake : MonoBehaviour {
 	/// Each turn is undone by the next, so three back-and-forth turns 0.05 s apart end at the
 	/// starting rotation.
 	/// </summary>
-	IEnumerator shakeing() {
+	IEnumerator shaking() {
 		shakable = false;
 		float shakeAngle = Random.Range (z_min, z_max);
 		gameObject.transform.Rotate(new Vector3 (0,0,shakeAngle));
