@@ -41,6 +41,6 @@ public class Ads : MonoBehaviour {
         // The enum name becomes the prefab name, so each AdsType value needs a matching "Ads_"
         // prefab under this Resources path.
         string name = "Evvadex/Prefabs/Ads_" + adsType.ToString();
-        GameObject mGoPrefab = Instantiate(Resources.Load(name)) as GameObject;
+        Instantiate(Resources.Load(name));
     }
 }

@@ -93,8 +93,7 @@ public class Ads_ClickGame : MonoBehaviour {
 
     public void TransToGameScene()
     {
-        GameManager GM = Singleton<GameManager>.Instance;
-        GM.TransToMenuScene();
+        Singleton<GameManager>.Instance.TransToMenuScene();
 
     }
     private void OnMouseDown()
@@ -173,8 +172,7 @@ public class Ads_ClickGame : MonoBehaviour {
     IEnumerator DelayTransToMenu()
     {
         yield return new WaitForSeconds(2.0f);
-        GameManager GM = Singleton<GameManager>.Instance;
-        GM.TransToMenuScene();
+        Singleton<GameManager>.Instance.TransToMenuScene();
     }
   
 }

@@ -33,11 +33,9 @@ public class Ads_Pcitrue : MonoBehaviour {
     }
     IEnumerator AdsWaitTimes(float ShowTimes)
     {
-        int Wait_time = (int)ShowTimes;
         for (int i = 0; i < ShowTimes; i++)
         {
             yield return new WaitForSeconds(1.0f);
-            Wait_time--;
         }
         yield return new WaitForSeconds(ShowTimes);
         TransToGameScene();
@@ -54,7 +52,6 @@ public class Ads_Pcitrue : MonoBehaviour {
 
     public void TransToMenu()
     {
-        GameManager GM = Singleton<GameManager>.Instance;
-        GM.TransToMenuScene();
+        Singleton<GameManager>.Instance.TransToMenuScene();
     }
 }    

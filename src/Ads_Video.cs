@@ -40,8 +40,7 @@ public class Ads_Video : MonoBehaviour {
     {
         if (CanClick)
         {
-            GameManager GM = Singleton<GameManager>.Instance;
-            GM.TransToMenuScene();
+            Singleton<GameManager>.Instance.TransToMenuScene();
         }
     }
 }

@@ -37,9 +37,8 @@ public class board_0_0 : MonoBehaviour {
 		//hit the board
 		Debug.Log ("onMouseDown");
 		
-		GameManager gamemanager = Singleton<GameManager>.Instance;
 		// The cell handles no game logic itself; GameManager decides what the tap does.
-		gamemanager.onMouseClick (pointX, pointY);
+		Singleton<GameManager>.Instance.onMouseClick (pointX, pointY);
 		
 	}
 

@@ -177,8 +177,7 @@ public class game_stage_01 : MonoBehaviour {
 
 		// Asked after the clear check, so a press that both wins and hits the press limit counts
 		// as a win and LoseGame is not sent.
-		bool fuck = GameObject.Find("SceneManager").GetComponent<Scenemanager>().overPress();
-		if (fuck && stageScore == false) {
+		if (GameObject.Find("SceneManager").GetComponent<Scenemanager>().overPress() && stageScore == false) {
 			//play again
 			isMouseClickEnable = false;
 			GameObject.Find("SceneManager").GetComponent<Scenemanager>().SendMessage("LoseGame");
@@ -207,16 +206,14 @@ public class game_stage_01 : MonoBehaviour {
 			//human
 			string targetName = string.Format ("board_{0}_{1}/effect_A/Hearts", x, y);
 			StartCoroutine(showEffect(targetName,1.0f));
-			AudioSource[] tmp_audio = GetComponents<AudioSource> ();
 			// Humans play the second AudioSource on this object and zombies the first, so at least
 			// two must be attached or indexing throws.
-			tmp_audio [1].Play ();
+			GetComponents<AudioSource> () [1].Play ();
 		} else {
 			//zombie
 			string targetName = string.Format ("board_{0}_{1}/effect_B/Lights", x, y);
 			StartCoroutine(showEffect(targetName,1.0f));
-			AudioSource[] tmp_audio = GetComponents<AudioSource> ();
-			tmp_audio [0].Play ();
+			GetComponents<AudioSource> () [0].Play ();
 		}
 	}
 
