@@ -260,7 +260,7 @@ public class game_stage_01 : MonoBehaviour {
         float board_myScale = 2.56f;
         // Rows step downward by one tile size (-2.56), so y = 0 is the top row and later rows sit
         // below it.
-        float board_Width = (0 - 1*board_myScale);
+        float board_rowStep = -board_myScale;
         float set_width = -1.28f;
         float set_height = 0.00f;
                 
@@ -285,13 +285,13 @@ public class game_stage_01 : MonoBehaviour {
                 {
                     //human
                     this.CreateBoardInst(
-                        new Vector3( (x*board_myScale) + set_width , ( y*board_Width) + set_height , 0.0f), name, x, y);
+                        new Vector3( (x*board_myScale) + set_width , ( y*board_rowStep) + set_height , 0.0f), name, x, y);
                 }
                 else 
                 {
                     //zombie
                     this.CreateBoardInst(
-                        new Vector3( (x*board_myScale) + set_width , ( y*board_Width) + set_height , 0.0f), name, x, y);
+                        new Vector3( (x*board_myScale) + set_width , ( y*board_rowStep) + set_height , 0.0f), name, x, y);
                 }                                                 
             }
         }
