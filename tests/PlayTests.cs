@@ -1,5 +1,5 @@
-// One test a job of DESIGN.md, each played through the example's scenes and input, then the
-// branches those jobs rest on.
+// One test for each part of the game that a player meets, played through the example's scenes and
+// input, then the branches those parts rest on.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -11,11 +11,11 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class PlayTests
 {
     static GameManager GM => Singleton<GameManager>.Instance;
 
-    public JobTests()
+    public PlayTests()
     {
         Scenes.Load();
         GM.ChangeStage(0);
